@@ -1,0 +1,215 @@
+using System.Collections.Generic;
+
+public partial class RMScript : RandomMap {
+   private bool isMapSkirmish;
+   private bool isTerrainPickerInitalized;
+   private RMScript.TerrainData selectedData;
+   private string region;
+   private string questMapSize;
+
+   private int m_NextNuggetIndex;
+   private bool areNuggetsLegendary;
+   private bool m_TODStarted;
+
+   private static Dictionary<string, int> dTechList;
+   private int m_TechStatusInactive;
+   private static string[] m_CivPrefixArray;
+   private static string[] m_CivNameArray;
+
+   private static Dictionary<string, int> m_COMMON_UNITS;
+   private static Dictionary<string, int>[] m_CUSTOM_UNITS;
+   private static List<FactoryTechInfo>[] m_MILITARY_FACTORIES;
+   private static List<UnitTechInfo>[] m_MILITARY_UNITS;
+   private static string[,] m_SKIRMISH_GUARD_UNITS;
+   private static string[] m_SKIRMISH_HIGH_RESOURCES_UNIT;
+   private static string[] m_CONVERTING_PRIEST_UNITS;
+   private static string[] m_CUSTOM_SURVIVAL_UNIT;
+
+   private static string[] m_CUSTOM_SIEGE_BUILDING;
+   private static string[] m_CUSTOM_SIEGE_UNIT;
+
+   private static List<Dictionary<string, int>> m_NODE_CAPTURE_UNITS;
+   private static string[] m_WALL_UNITS;
+
+   private static List<MiscTechInfo>[] m_MISC_TECH;
+
+   private static Dictionary<string, List<int>> dAdvisorList;
+   private static List<MilestoneTechInfo>[] m_MILESTONE_TECH;
+
+   private bool _gtInitComplete;
+   private bool _gtPreInitComplete;
+
+   private bool m_MaxTroopCountSet;
+   private bool m_AttackManagementSet;
+
+   private int m_FactoryArmy1;
+   private int m_FactoryArmy2;
+   private int m_FactoryArmy3;
+   private int m_FactoryArmy4;
+
+/// <summary>
+/// Builds one ObjectDef or Grouping per external entry and returns them keyed by name. Entries
+/// whose area is not found, whose team is negative or whose data is empty are skipped without being
+/// added.
+/// </summary>
+private RMScript.ExternalObjectSet PlaceExternalObjects(Class questTargetClass, float clusterDistance)
+{
+  RMScript.ExternalObjectSet externalObjectSet = default(RMScript.ExternalObjectSet);
+  externalObjectSet.ObjectList = new Dictionary<string, ObjectDef>();
+  externalObjectSet.GroupingList = new Dictionary<string, Grouping>();
+  for (int index1 = 0; index1 < this.cNumberExternalObjects; ++index1)
+  {
+    string areaName = RandomMap.ExternObjGetArea(index1);
+    Area area = RandomMap.FindArea(areaName);
+    if (area != null)
+    {
+      int team = RandomMap.ExternObjGetTeam(index1);
+      if (team >= 0)
+      {
+        // The team number doubles as the area location index passed to the placement calls.
+        int areaLoc = team;
+        if (areaLoc >= 0)
+        {
+          string data = RandomMap.ExternObjGetData(index1);
+          if (!(data == ""))
+          {
+            List<Constraint> lConstraints = null;
+            // Constraints and the centring flag are looked up by area name, so every entry in the
+            // same area shares them.
+            this.mQuestTargetConstraints.TryGetValue(areaName, out lConstraints);
+            bool objectForceToCenter = RandomMap.ExternObjGetForceToCenter(index1);
+            // The area-level centring setting only applies when the entry itself does not already
+            // force centring.
+            if (!objectForceToCenter)
+              this.mQuestTargetPlaceAtCenter.TryGetValue(areaName, out objectForceToCenter);
+            string objectType = RandomMap.ExternObjGetType(index1);
+            string objectName = RandomMap.ExternObjGetName(index1);
+            if (objectType == "proto")
+            {
+              ObjectDef objectDef = new ObjectDef(objectName);
+              // Dictionary.Add throws on a duplicate name, so two "proto" entries with the same
+              // name fail here. The def is registered even if nothing is placed.
+              externalObjectSet.ObjectList.Add(objectName, objectDef);
+              int lQuantity = RandomMap.ExternObjGetCount(index1);
+              if (lQuantity > 0)
+              {
+                bool objectUseQuestTargetIndicator = RandomMap.ExternObjGetUseQuestTargetIndicator(index1);
+                if (objectUseQuestTargetIndicator)
+                  objectDef.SetQuestTargetIndicator("Effects\\GamePlay\\Highlight\\Highlight.xml");
+                // Class, constraints and placement are applied only when the item was added.
+                if (objectDef.AddItem(data, 1, clusterDistance))
+                {
+                  if (questTargetClass != null)
+                    objectDef.AddToClass(questTargetClass);
+                  if (lConstraints != null)
+                  {
+                    using (List<Constraint>.Enumerator enumerator = lConstraints.GetEnumerator())
+                    {
+                      while (enumerator.MoveNext())
+                      {
+                        Constraint current = enumerator.Current;
+                        objectDef.AddConstraint(current);
+                      }
+                    }
+                  }
+                  if (objectForceToCenter)
+                    objectDef.PlaceAtAreaLoc(areaLoc, area, lQuantity);
+                  else
+                    objectDef.PlaceInArea(areaLoc, area, lQuantity);
+                }
+              }
+            }
+            else if (objectType == "group")
+            {
+              Grouping grouping = new Grouping(objectName, data);
+              grouping.SetGroupingPlaceOffMapOK(true);
+              // Same duplicate-name rule as ObjectList. Groupings with a count of zero are still
+              // listed.
+              externalObjectSet.GroupingList.Add(objectName, grouping);
+              int lQuantity = RandomMap.ExternObjGetCount(index1);
+              if (lQuantity > 0)
+              {
+                if (questTargetClass != null)
+                  grouping.AddToClass(questTargetClass);
+                GroupingRotationType externObjGetGroupingRotationType = RandomMap.ExternObjGetGroupingRotationType(index1);
+                grouping.SetRotationType(externObjGetGroupingRotationType);
+                bool groupingRotateUnitOrientations = RandomMap.ExternObjGetGroupingRotateUnitOrientations(index1);
+                grouping.SetRotateUnitOrientations(groupingRotateUnitOrientations);
+                if (lConstraints != null)
+                {
+                  using (List<Constraint>.Enumerator enumerator = lConstraints.GetEnumerator())
+                  {
+                    while (enumerator.MoveNext())
+                    {
+                      Constraint current = enumerator.Current;
+                      grouping.AddConstraint(current);
+                    }
+                  }
+                }
+                if (objectForceToCenter)
+                  grouping.PlaceAtAreaLoc(areaLoc, area, lQuantity);
+                else
+                  grouping.PlaceInArea(areaLoc, area, lQuantity);
+              }
+            }
+          }
+        }
+      }
+    }
+  }
+  return externalObjectSet;
+}
+
+/// <summary>
+/// Starts at player 1, so player 0 never gets an area. With ignoreAI false, AI players are included
+/// too. Spectators are always skipped.
+/// </summary>
+private void CreatePlayerAreas(Class playerAreaClass, int tiles, bool debug, bool ignoreAI)
+{
+  int num1 = 1;
+  float num2 = RandomMap.AreaTilesToFraction(tiles);
+  for (int index = 1; index < this.cNumberPlayers; ++index)
+  {
+    if (!ignoreAI || RandomMap.IsPlayerHuman(index))
+    {
+      if (!RandomMap.IsPlayerSpectator(index))
+      {
+        // Names count only the players that get an area. With players 1 to 3 where player 2 is AI
+        // and ignoreAI is true, player 1 gets "Player1" and player 3 gets "Player2".
+        Area area = new Area("Player" + num1);
+        ++num1;
+        area.SetAsPlayersArea(index);
+        // The same fraction for minimum and maximum fixes the area at the requested tile count.
+        area.SetSize(num2, num2);
+        area.AddToClass(playerAreaClass);
+        area.SetCoherence(1f);
+        if (debug)
+          area.SetTerrainType("greek\\citytile01_df");
+        area.SetMinBlobs(1);
+        area.SetMaxBlobs(1);
+        area.SetToPlayerLoc(index);
+        area.SetWarnFailure(false);
+        area.SetQuest(true);
+        area.Build();
+        this.SetQuestTargetPlaceAtCenter("Player" + index, true);
+      }
+    }
+  }
+}
+
+/// <summary>
+/// Defaults to human players only.
+/// </summary>
+private void CreatePlayerAreas(Class playerAreaClass, int tiles, bool debug)
+{
+  this.CreatePlayerAreas(playerAreaClass, tiles, debug, true);
+}
+
+/// <summary>
+/// Defaults to no debug terrain and human players only.
+/// </summary>
+private void CreatePlayerAreas(Class playerAreaClass, int tiles)
+{
+  this.CreatePlayerAreas(playerAreaClass, tiles, false, true);
+}
+}
