@@ -609,5 +609,119 @@ void CustomSpawnEnemyUnits(string strUnitType, int nCount, string strLoc)
   m_ObjCounter++;
 }
 
+/// <summary>
+/// The area's location as a trigger location string, or "" when there is no such area.
+/// </summary>
+string UtilsAH_ConvertAreaToTriggerString(string areaName)
+{
+  Area area = RandomMap.FindArea(areaName);
+  if (area == null)
+  {
+    return "";
+  }
+  float x = 0;
+  float z = 0;
+  area.GetLocation(out x, out z);
+  return GetTriggerLocationString(x, z);
+}
 
+/// <summary>
+/// Places grouping strGrouping for playerID at (x, z) in meters, named prefixStr + index + "_GROUPING",
+/// rotated at random when bRotate.
+/// </summary>
+void UtilsAH_AddGrouping(int playerID, string strGrouping, float x, float z, string prefixStr, int index, bool bRotate)
+{
+  Grouping grouping = new Grouping(prefixStr + index + "_GROUPING", strGrouping);
+  grouping.SetRotationType(bRotate ? GroupingRotationType.Random : GroupingRotationType.None);
+  grouping.PlaceAtPoint(playerID, x, z);
+}
+
+/// <summary>
+/// A camp at fractional map coordinates with no forced army, grouping, quest variable, maintained
+/// count, constraints or loop delay, and a new army for its units.
+/// </summary>
+int UtilsCA_MakeCampAtLoc(int playerID, string strFactoryUnit, string strDeployUnit, float nStartDelay, float nSpawnInterval, string strTargetLoc, Class cSpawnerClass, float locX, float locZ)
+{
+  return Core_MakeCampAtLoc(playerID, strFactoryUnit, strDeployUnit, nStartDelay, nSpawnInterval, strTargetLoc, false, cSpawnerClass, locX, locZ, "", 0f, 0f, false, "", 0, null, 0f, 0f, 0f, -1);
+}
+
+/// <summary>
+/// Gives playerID the age techs of civIndex up to techLevels.PlayerAge, and makes the next age
+/// obtainable. The columns of m_TechData_Age are ages 2, 3 and 4.
+/// </summary>
+void UtilsCH_UpgradeTech(int playerID, TechLevelSet techLevels, int civIndex)
+{
+  CreateTrigger("UtilsCH_TECH_" + m_CurrentCHTriggerIndex, true, true);
+  m_CurrentCHTriggerIndex++;
+  int ages = m_TechData_Age.GetLength(1);
+  for (int age = 2; age <= techLevels.PlayerAge && age - 2 < ages; age++)
+  {
+    TriggerEffect_SetTechStatus(playerID, m_TechData_Age[civIndex, age - 2], m_TechStatusActive);
+    if (m_TechData_DummyAge[civIndex, age - 2] != -1)
+    {
+      TriggerEffect_SetTechStatus(playerID, m_TechData_DummyAge[civIndex, age - 2], m_TechStatusActive);
+    }
+  }
+  int nextAge = techLevels.PlayerAge + 1;
+  if (nextAge >= 2 && nextAge - 2 < ages)
+  {
+    TriggerEffect_SetTechStatus(playerID, m_TechData_Age[civIndex, nextAge - 2], m_TechStatusObtainable);
+  }
+}
+
+/// <summary>
+/// Forbids playerID every unit type whose name ends with unitSuffix.
+/// </summary>
+void UtilsCH_ForbidUnitTypeBySuffix(int playerID, string unitSuffix)
+{
+  CreateTrigger("UtilsCH_FORBID_" + m_CurrentCHTriggerIndex, true, true);
+  m_CurrentCHTriggerIndex++;
+  TriggerEffect_ForbidUnitsBySuffix(playerID, unitSuffix);
+}
+
+/// <summary>
+/// Once: works out the human player's tier from variable playerLevel, held within the starting and
+/// maximum levels, and sets it into quest variable _gtPlayerTier.
+/// </summary>
+void UtilsGT_PreInit()
+{
+  if (_gtPreInitComplete)
+  {
+    return;
+  }
+  _gtPreInitComplete = true;
+
+  int playerLevel = 0;
+  if (!int.TryParse(VariableGet("playerLevel", ""), out playerLevel))
+  {
+    playerLevel = _gtStartingPlayerLevel;
+  }
+  playerLevel = System.Math.Max(_gtStartingPlayerLevel, System.Math.Min(_gtMaxPlayerLevel, playerLevel));
+  int tier = (playerLevel - _gtStartingPlayerLevel) / _gtLevelsPerTier;
+
+  CreateTrigger("UtilsGT_TRACK_" + _gtCurrentTrackingIndex, true, true);
+  _gtCurrentTrackingIndex++;
+  TriggerEffect_QuestVarSet(_gtPlayerTier, tier);
+}
+
+/// <summary>
+/// Once, after UtilsGT_PreInit: one trigger per tier that sets the nugget guardians' stats when
+/// _gtPlayerTier holds that tier.
+/// </summary>
+void UtilsGT_Init()
+{
+  if (_gtInitComplete || !_gtPreInitComplete)
+  {
+    return;
+  }
+  _gtInitComplete = true;
+
+  for (int tier = 0; tier < _gtNuggetHp.Length; tier++)
+  {
+    CreateTrigger("UtilsGT_TRACK_" + _gtCurrentTrackingIndex, true, false);
+    _gtCurrentTrackingIndex++;
+    TriggerCondition_QuestVarCheck(_gtPlayerTier, "==", tier);
+    TriggerEffect_SetNuggetGuardianStats(_gtNuggetHp[tier], _gtNuggetMeleeDps[tier], _gtNuggetRangedDps[tier]);
+  }
+}
 }

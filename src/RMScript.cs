@@ -47,6 +47,27 @@ public partial class RMScript : RandomMap {
    private int m_FactoryArmy3;
    private int m_FactoryArmy4;
 
+   private Dictionary<string, List<Constraint>> mQuestTargetConstraints = new Dictionary<string, List<Constraint>>();
+   private Dictionary<string, bool> mQuestTargetPlaceAtCenter = new Dictionary<string, bool>();
+
+   public class TerrainData
+   {
+   }
+
+   public struct ExternalObjectSet
+   {
+      public Dictionary<string, ObjectDef> ObjectList;
+      public Dictionary<string, Grouping> GroupingList;
+   }
+
+/// <summary>
+/// Marks the quest targets of an area to be placed at its centre.
+/// </summary>
+private void SetQuestTargetPlaceAtCenter(string areaName, bool placeAtCenter)
+{
+  this.mQuestTargetPlaceAtCenter[areaName] = placeAtCenter;
+}
+
 /// <summary>
 /// Builds one ObjectDef or Grouping per external entry and returns them keyed by name. Entries
 /// whose area is not found, whose team is negative or whose data is empty are skipped without being
@@ -161,6 +182,14 @@ private RMScript.ExternalObjectSet PlaceExternalObjects(Class questTargetClass, 
 }
 
 /// <summary>
+/// Defaults to a cluster distance of 0.
+/// </summary>
+private RMScript.ExternalObjectSet PlaceExternalObjects(Class questTargetClass)
+{
+  return this.PlaceExternalObjects(questTargetClass, 0f);
+}
+
+/// <summary>
 /// Starts at player 1, so player 0 never gets an area. With ignoreAI false, AI players are included
 /// too. Spectators are always skipped.
 /// </summary>
@@ -212,4 +241,33 @@ private void CreatePlayerAreas(Class playerAreaClass, int tiles)
 {
   this.CreatePlayerAreas(playerAreaClass, tiles, false, true);
 }
+}
+
+public struct TechLevelSet
+{
+   public int PlayerAge;
+}
+
+public class FactoryTechInfo
+{
+}
+
+public class UnitTechInfo
+{
+}
+
+public class MiscTechInfo
+{
+}
+
+public class MilestoneTechInfo
+{
+}
+
+public class AnimalCollective
+{
+}
+
+public enum TerrainPickerRegionType
+{
 }
