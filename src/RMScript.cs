@@ -220,7 +220,7 @@ private void CreatePlayerAreas(Class playerAreaClass, int tiles, bool debug, boo
         area.SetWarnFailure(false);
         area.SetQuest(true);
         area.Build();
-        this.SetQuestTargetPlaceAtCenter("Player" + index, true);
+        this.SetQuestTargetPlaceAtCenter("Player" + (num1 - 1), true);
       }
     }
   }

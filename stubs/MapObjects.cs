@@ -79,7 +79,11 @@ public abstract class Placeable
   protected readonly string name;
   public readonly int mID = RandomMap.NewDefID();
 
-  protected Placeable(string name) { this.name = name; }
+  protected Placeable(string name, params object[] args)
+  {
+    this.name = name;
+    Log(GetType().Name, args);
+  }
 
   protected void Log(string call, params object[] args) => RandomMap.Log(name + "." + call, args);
 
@@ -140,7 +144,7 @@ public class ObjectDef : Placeable
 
 public class Grouping : Placeable
 {
-  public Grouping(string name, string data) : base(name) { Log("Grouping", data); }
+  public Grouping(string name, string data) : base(name, data) { }
 
   protected override int UnitsEach => 1;
 
