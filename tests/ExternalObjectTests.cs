@@ -14,18 +14,18 @@ public class ExternalObjectTests
       "object, proto, Centred, Quest_Area_C, 2, 2, Chest, center\n" +
       "object, group, Camp, Quest_Area_D, 4, 1, Groupings\\Camp_01, rotate\n", "seed=1");
 
-    Assert.False(log.Has("Lost."));
-    Assert.False(log.Has("Traitor."));
-    Assert.False(log.Has("Empty."));
-    Assert.True(log.Has("Listed.ObjectDef()"));
-    Assert.False(log.Has("Listed.Place"));
-    Assert.True(log.Has("Marked.SetQuestTargetIndicator(Effects\\GamePlay\\Highlight\\Highlight.xml)"));
-    Assert.True(log.Has("Marked.PlaceInArea(1, Quest_Area_B, 1) -> unit 1 at 200,100"));
-    Assert.True(log.Has("Centred.AddToClass(questTargets)"));
-    Assert.True(log.Has("Centred.PlaceAtAreaLoc(2, Quest_Area_C, 2) -> unit 2 at 200,200; unit 3 at 200,200"));
-    Assert.True(log.Has("Camp.SetGroupingPlaceOffMapOK(true)"));
-    Assert.True(log.Has("Camp.SetRotationType(Random)"));
-    Assert.True(log.Has("Camp.PlaceInArea(4, Quest_Area_D, 1) -> unit 4 at 300,200"));
+    foreach (string skipped in new[] { "Lost.", "Traitor.", "Empty.", "Listed.Place" })
+      Assert.False(log.Has(skipped), skipped);
+    foreach (string expected in new[] {
+      "Listed.ObjectDef()",
+      "Marked.SetQuestTargetIndicator(Effects\\GamePlay\\Highlight\\Highlight.xml)",
+      "Marked.PlaceInArea(1, Quest_Area_B, 1) -> unit 1 at 200,100",
+      "Centred.AddToClass(questTargets)",
+      "Centred.PlaceAtAreaLoc(2, Quest_Area_C, 2) -> unit 2 at 200,200; unit 3 at 200,200",
+      "Camp.SetGroupingPlaceOffMapOK(true)",
+      "Camp.SetRotationType(Random)",
+      "Camp.PlaceInArea(4, Quest_Area_D, 1) -> unit 4 at 300,200" })
+      Assert.True(log.Has(expected), expected);
   }
 
   [Fact]
