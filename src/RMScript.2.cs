@@ -74,6 +74,7 @@ public partial class RMScript : RandomMap
 
     int nMoveTrigger = -1;
     int nSpawnTrigger = -1;
+    int nArmyMoveTrigger = -1;
     int armyTrigger = -1;
 
     int armyID = nPredefinedArmyID;
@@ -118,7 +119,7 @@ public partial class RMScript : RandomMap
         // Re-issues the army move every 19 seconds so deployed units keep heading for strTargetLoc
         // after they drift or retarget; this delay is fixed here, while the location-based variant
         // takes it as nLoopDelay.
-        CreateTrigger(prefixStr + m_CurrentCampIndex + "_TRIGGER_LOOP", false, false, true);
+        nArmyMoveTrigger = CreateTrigger(prefixStr + m_CurrentCampIndex + "_TRIGGER_LOOP", false, false, true);
         TriggerCondition_Timer(19.0f);
         TriggerEffect_ArmyMove(playerID, armyID, strTargetLoc, "true");
       }
@@ -126,7 +127,7 @@ public partial class RMScript : RandomMap
       // One-shot move trigger fired by the spawn trigger after each deploy, so every fresh batch
       // is sent toward strTargetLoc at once instead of waiting for the loop.
       nMoveTrigger = CreateTrigger(prefixStr + m_CurrentCampIndex + "_TRIGGER_MOVE", false, false);
-      TriggerEffect_ArmyMove(playerID, armyID, strTargetLoc, "true");
+      TriggerEffect_ArmyMove(playerID, armyID, strTargetLoc, "true", nArmyMoveTrigger);
     }
 
     // The spawn trigger is the value returned to callers, who may switch to it and add more
@@ -140,9 +141,8 @@ public partial class RMScript : RandomMap
     }
     if (MaintainCount > 0)
     {
-      // Uses "<=", so up to MaintainCount + 1 units of strDeployUnit can exist after a deploy; the
-      // location-based variant uses "<" and stops at MaintainCount.
-      TriggerCondition_PlayerUnitCount(playerID, strDeployUnit, "<=", MaintainCount);
+      // Strict "<": the count stays at or below MaintainCount, as in the location-based variant.
+      TriggerCondition_PlayerUnitCount(playerID, strDeployUnit, "<", MaintainCount);
     }
     if (!string.IsNullOrEmpty(strReqQuestVar))
     {
@@ -271,7 +271,7 @@ public partial class RMScript : RandomMap
     }
     if (MaintainCount > 0)
     {
-      // Strict "<": the count stays at or below MaintainCount, unlike the area variant.
+      // Strict "<": the count stays at or below MaintainCount, as in the area variant.
       TriggerCondition_PlayerUnitCount(playerID, strDeployUnit, "<", MaintainCount);
     }
     if (!string.IsNullOrEmpty(strReqQuestVar))
