@@ -62,7 +62,7 @@ public class Area
     RandomMap.RegisterArea(this);
     GetLocation(out float x, out float z);
     Log(nameof(Build));
-    RandomMap.MapLog[^1] += " -> at " + RandomMap.GetTriggerLocationString(x, z);
+    RandomMap.Result("at " + RandomMap.GetTriggerLocationString(x, z));
   }
 
   // In meters.
@@ -107,7 +107,7 @@ public abstract class Placeable
     List<string> placed = new List<string>();
     for (int i = 0; i < count * UnitsEach; i++)
       placed.Add(RandomMap.PlaceUnit(player, mID, x, z));
-    RandomMap.MapLog[^1] += " -> " + (placed.Count == 0 ? "nothing" : string.Join("; ", placed));
+    RandomMap.Result(placed.Count == 0 ? "nothing" : string.Join("; ", placed));
   }
 }
 

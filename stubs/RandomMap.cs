@@ -60,6 +60,9 @@ public abstract class RandomMap
 
   internal static void Log(string call, params object[] args) => MapLog.Add(call + "(" + string.Join(", ", args.Select(Text)) + ")");
 
+  // What the call logged last gave.
+  internal static void Result(string text) => MapLog[^1] += " -> " + text;
+
   static void InTrigger(string call, params object[] args) => Log("T" + currentTrigger + ": " + call, args);
 
   static float Number(string text) => float.Parse(text, CultureInfo.InvariantCulture);
@@ -121,7 +124,7 @@ public abstract class RandomMap
   {
     int value = random.Next(min, max + 1);
     Log(nameof(RandInt), min, max);
-    MapLog[^1] += " -> " + value;
+    Result(Text(value));
     return value;
   }
 
@@ -147,7 +150,7 @@ public abstract class RandomMap
   {
     armies[armies.Count + 1] = new List<int>();
     Log(nameof(CreateArmy), player, name);
-    MapLog[^1] += " -> army " + armies.Count;
+    Result("army " + armies.Count);
     return armies.Count;
   }
 
@@ -155,7 +158,7 @@ public abstract class RandomMap
   {
     armies[army].AddRange(units.Where(u => u.DefID == defID && u.Player == player).Select(u => u.ID));
     Log(nameof(AddUnitsToArmy), player, army, defID);
-    MapLog[^1] += " -> units " + string.Join(" ", armies[army]);
+    Result("units " + string.Join(" ", armies[army]));
   }
 
   public static int CreateTrigger(string name, bool active, bool runImmediately) => NewTrigger(name, active, runImmediately);
@@ -166,7 +169,7 @@ public abstract class RandomMap
   {
     currentTrigger = triggerCount++;
     Log(nameof(CreateTrigger), args);
-    MapLog[^1] += " -> T" + currentTrigger;
+    Result("T" + currentTrigger);
     return currentTrigger;
   }
 
