@@ -35,9 +35,9 @@ static class ScriptRun
 
   // The script made as the launcher makes it, with the scenario loaded, for calling its helpers; the
   // log then holds only what the helpers do.
-  public static RMScript Loaded(string scenario, params string[] variables)
+  public static RMScript Loaded(string scenario)
   {
-    SetVariables(scenario, variables);
+    SetVariables(scenario, new string[0]);
     RMScript script = new RMScript();
     RandomMap.InitializeFromScenario(RandomMap.Variables["scenarioFile"]);
     RandomMap.MapLog.Clear();
