@@ -3,7 +3,7 @@ using System.Collections.Generic;
 public partial class RMScript : RandomMap {
    private bool isMapSkirmish;
    private bool isTerrainPickerInitalized;
-   private RMScript.TerrainData selectedData;
+   private TerrainData selectedData;
    private string region;
    private string questMapSize;
 
@@ -73,49 +73,48 @@ private void SetQuestTargetPlaceAtCenter(string areaName, bool placeAtCenter)
 /// whose area is not found, whose team is negative or whose data is empty are skipped without being
 /// added.
 /// </summary>
-private RMScript.ExternalObjectSet PlaceExternalObjects(Class questTargetClass, float clusterDistance)
+private ExternalObjectSet PlaceExternalObjects(Class questTargetClass, float clusterDistance)
 {
-  RMScript.ExternalObjectSet externalObjectSet = default(RMScript.ExternalObjectSet);
+  ExternalObjectSet externalObjectSet = default(ExternalObjectSet);
   externalObjectSet.ObjectList = new Dictionary<string, ObjectDef>();
   externalObjectSet.GroupingList = new Dictionary<string, Grouping>();
-  for (int index1 = 0; index1 < this.cNumberExternalObjects; ++index1)
+  for (int index = 0; index < this.cNumberExternalObjects; ++index)
   {
-    string areaName = RandomMap.ExternObjGetArea(index1);
+    string areaName = RandomMap.ExternObjGetArea(index);
     Area area = RandomMap.FindArea(areaName);
     if (area != null)
     {
-      int team = RandomMap.ExternObjGetTeam(index1);
+      int team = RandomMap.ExternObjGetTeam(index);
       if (team >= 0)
       {
         // The team number doubles as the area location index passed to the placement calls.
         int areaLoc = team;
         if (areaLoc >= 0)
         {
-          string data = RandomMap.ExternObjGetData(index1);
-          if (!(data == ""))
+          string data = RandomMap.ExternObjGetData(index);
+          if (data != "")
           {
             List<Constraint> lConstraints = null;
             // Constraints and the centring flag are looked up by area name, so every entry in the
             // same area shares them.
             this.mQuestTargetConstraints.TryGetValue(areaName, out lConstraints);
-            bool objectForceToCenter = RandomMap.ExternObjGetForceToCenter(index1);
+            bool objectForceToCenter = RandomMap.ExternObjGetForceToCenter(index);
             // The area-level centring setting only applies when the entry itself does not already
             // force centring.
             if (!objectForceToCenter)
               this.mQuestTargetPlaceAtCenter.TryGetValue(areaName, out objectForceToCenter);
-            string objectType = RandomMap.ExternObjGetType(index1);
-            string objectName = RandomMap.ExternObjGetName(index1);
+            string objectType = RandomMap.ExternObjGetType(index);
+            string objectName = RandomMap.ExternObjGetName(index);
             if (objectType == "proto")
             {
               ObjectDef objectDef = new ObjectDef(objectName);
               // Dictionary.Add throws on a duplicate name, so two "proto" entries with the same
               // name fail here. The def is registered even if nothing is placed.
               externalObjectSet.ObjectList.Add(objectName, objectDef);
-              int lQuantity = RandomMap.ExternObjGetCount(index1);
+              int lQuantity = RandomMap.ExternObjGetCount(index);
               if (lQuantity > 0)
               {
-                bool objectUseQuestTargetIndicator = RandomMap.ExternObjGetUseQuestTargetIndicator(index1);
-                if (objectUseQuestTargetIndicator)
+                if (RandomMap.ExternObjGetUseQuestTargetIndicator(index))
                   objectDef.SetQuestTargetIndicator("Effects\\GamePlay\\Highlight\\Highlight.xml");
                 // Class, constraints and placement are applied only when the item was added.
                 if (objectDef.AddItem(data, 1, clusterDistance))
@@ -124,14 +123,8 @@ private RMScript.ExternalObjectSet PlaceExternalObjects(Class questTargetClass, 
                     objectDef.AddToClass(questTargetClass);
                   if (lConstraints != null)
                   {
-                    using (List<Constraint>.Enumerator enumerator = lConstraints.GetEnumerator())
-                    {
-                      while (enumerator.MoveNext())
-                      {
-                        Constraint current = enumerator.Current;
-                        objectDef.AddConstraint(current);
-                      }
-                    }
+                    foreach (Constraint constraint in lConstraints)
+                      objectDef.AddConstraint(constraint);
                   }
                   if (objectForceToCenter)
                     objectDef.PlaceAtAreaLoc(areaLoc, area, lQuantity);
@@ -147,25 +140,17 @@ private RMScript.ExternalObjectSet PlaceExternalObjects(Class questTargetClass, 
               // Same duplicate-name rule as ObjectList. Groupings with a count of zero are still
               // listed.
               externalObjectSet.GroupingList.Add(objectName, grouping);
-              int lQuantity = RandomMap.ExternObjGetCount(index1);
+              int lQuantity = RandomMap.ExternObjGetCount(index);
               if (lQuantity > 0)
               {
                 if (questTargetClass != null)
                   grouping.AddToClass(questTargetClass);
-                GroupingRotationType externObjGetGroupingRotationType = RandomMap.ExternObjGetGroupingRotationType(index1);
-                grouping.SetRotationType(externObjGetGroupingRotationType);
-                bool groupingRotateUnitOrientations = RandomMap.ExternObjGetGroupingRotateUnitOrientations(index1);
-                grouping.SetRotateUnitOrientations(groupingRotateUnitOrientations);
+                grouping.SetRotationType(RandomMap.ExternObjGetGroupingRotationType(index));
+                grouping.SetRotateUnitOrientations(RandomMap.ExternObjGetGroupingRotateUnitOrientations(index));
                 if (lConstraints != null)
                 {
-                  using (List<Constraint>.Enumerator enumerator = lConstraints.GetEnumerator())
-                  {
-                    while (enumerator.MoveNext())
-                    {
-                      Constraint current = enumerator.Current;
-                      grouping.AddConstraint(current);
-                    }
-                  }
+                  foreach (Constraint constraint in lConstraints)
+                    grouping.AddConstraint(constraint);
                 }
                 if (objectForceToCenter)
                   grouping.PlaceAtAreaLoc(areaLoc, area, lQuantity);
@@ -184,7 +169,7 @@ private RMScript.ExternalObjectSet PlaceExternalObjects(Class questTargetClass, 
 /// <summary>
 /// Defaults to a cluster distance of 0.
 /// </summary>
-private RMScript.ExternalObjectSet PlaceExternalObjects(Class questTargetClass)
+private ExternalObjectSet PlaceExternalObjects(Class questTargetClass)
 {
   return this.PlaceExternalObjects(questTargetClass, 0f);
 }
