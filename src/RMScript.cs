@@ -180,8 +180,8 @@ private ExternalObjectSet PlaceExternalObjects(Class questTargetClass)
 /// </summary>
 private void CreatePlayerAreas(Class playerAreaClass, int tiles, bool debug, bool ignoreAI)
 {
-  int num1 = 1;
-  float num2 = RandomMap.AreaTilesToFraction(tiles);
+  int areaNumber = 1;
+  float areaFraction = RandomMap.AreaTilesToFraction(tiles);
   for (int index = 1; index < this.cNumberPlayers; ++index)
   {
     if (!ignoreAI || RandomMap.IsPlayerHuman(index))
@@ -190,11 +190,11 @@ private void CreatePlayerAreas(Class playerAreaClass, int tiles, bool debug, boo
       {
         // Names count only the players that get an area. With players 1 to 3 where player 2 is AI
         // and ignoreAI is true, player 1 gets "Player1" and player 3 gets "Player2".
-        Area area = new Area("Player" + num1);
-        ++num1;
+        Area area = new Area("Player" + areaNumber);
+        ++areaNumber;
         area.SetAsPlayersArea(index);
         // The same fraction for minimum and maximum fixes the area at the requested tile count.
-        area.SetSize(num2, num2);
+        area.SetSize(areaFraction, areaFraction);
         area.AddToClass(playerAreaClass);
         area.SetCoherence(1f);
         if (debug)
@@ -205,7 +205,7 @@ private void CreatePlayerAreas(Class playerAreaClass, int tiles, bool debug, boo
         area.SetWarnFailure(false);
         area.SetQuest(true);
         area.Build();
-        this.SetQuestTargetPlaceAtCenter("Player" + (num1 - 1), true);
+        this.SetQuestTargetPlaceAtCenter("Player" + (areaNumber - 1), true);
       }
     }
   }
